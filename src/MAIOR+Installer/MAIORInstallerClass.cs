@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Security.Principal;
 using System.Configuration.Install;
 using System.Collections;
 using System.ComponentModel;
