@@ -10,9 +10,9 @@ namespace MAIORInstaller
     [RunInstaller(true)]
     public class MAIORInstallerClass : Installer
     {
-        //Creates the installer class
-
         private IContainer components;
+
+        //Creates the installer class
         public MAIORInstallerClass()
         {
 
